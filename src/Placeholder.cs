@@ -1,0 +1,9 @@
+namespace InstallerActions
+{
+    /// <summary>
+    /// Empty placeholder class.
+    /// </summary>
+    public class Placeholder
+    {
+    }
+}
