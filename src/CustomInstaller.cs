@@ -35,10 +35,10 @@ namespace InstallerActions
                 // A missing targetdir makes Path.Combine throw. The empty catch swallows it, so
                 // setup still finishes without launching.
                 var targetDir = Context.Parameters["targetdir"];
-                var imePath = Path.Combine(targetDir, "iubi.exe");
-                if (File.Exists(imePath))
+                var exePath = Path.Combine(targetDir, "iubi.exe");
+                if (File.Exists(exePath))
                 {
-                    Process.Start(new ProcessStartInfo(imePath)
+                    Process.Start(new ProcessStartInfo(exePath)
                     {
                         UseShellExecute = true,
                         WorkingDirectory = targetDir
