@@ -60,10 +60,15 @@ namespace InstallerActions
             {
                 foreach (var process in Process.GetProcessesByName(name))
                 {
-                    process.Kill();
-                    // Kill only requests termination, so wait up to 3000 ms per process for it to
-                    // release its files. A copy still running after that is left alone.
-                    process.WaitForExit(3000);
+                    // A copy that cannot be killed must not stop the others.
+                    try
+                    {
+                        process.Kill();
+                        // Kill only requests termination, so wait up to 3000 ms per process for it to
+                        // release its files. A copy still running after that is left alone.
+                        process.WaitForExit(3000);
+                    }
+                    catch (Exception) { }
                 }
             }
             catch (Exception) { }
